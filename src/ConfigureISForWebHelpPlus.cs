@@ -14,7 +14,7 @@ namespace Console.ConfigureISForWebHelpPlus {
 		static void Main( string[] args ) {
 			if( GlobalVariables.IsWindowsVistaOrUp == true ) {
 				// The output folder is taken as the parent of the parent of the current directory.
-				ConfigureWindowsSearch( new Url( Environment.CurrentDirectory, default( UrlParseOptions ), UriKind.RelativeOrAbsolute ).ToFolder().ToFolder() );
+				ConfigureWindowsSearch( new Url( Environment.CurrentDirectory, UrlParseOptions.None, UriKind.RelativeOrAbsolute ).ToFolder().ToFolder() );
 			}
 			else {
 				ConfigureIndexingService();

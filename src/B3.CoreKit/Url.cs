@@ -19,7 +19,7 @@ namespace B3.CoreKit {
 
 		// One level up, whether or not the url ends in a separator.
 		public IUrl ToFolder() {
-			return new Url( new Uri( uri, uri.AbsolutePath.EndsWith( "/" ) == true ? ".." : "." ).AbsoluteUri, default( UrlParseOptions ), UriKind.Absolute );
+			return new Url( new Uri( uri, uri.AbsolutePath.EndsWith( "/" ) == true ? ".." : "." ).AbsoluteUri, UrlParseOptions.None, UriKind.Absolute );
 		}
 
 		public string ToFileSystemPath() {
