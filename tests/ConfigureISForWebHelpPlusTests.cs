@@ -6,7 +6,7 @@ using Xunit;
 
 public class ConfigureISForWebHelpPlusTests {
 	const string Key = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\ContentIndex\Catalogs\";
-	const string Value = "D1B5D3F0-C0B3-11CF-9A92-00A0C908DBF1 madcap";
+	const string ValueName = "D1B5D3F0-C0B3-11CF-9A92-00A0C908DBF1 madcap";
 
 	static string Run( string output, string catalog ) {
 		Directory.CreateDirectory( output + "a/b" );
@@ -37,8 +37,8 @@ public class ConfigureISForWebHelpPlusTests {
 		string catalog = Guid.NewGuid().ToString( "N" );
 		string output = NewOutput();
 		Assert.Equal( "Indexing Service stopped\nIndexing Service started\n", Run( output, catalog ) );
-		Assert.Equal( "31,4,1,1", Registry.GetValue( Key + catalog + @"\Properties", Value + "searchable", null ) );
-		Assert.Equal( "31,4,1,1", Registry.GetValue( Key + catalog + @"\Properties", Value + "concept", null ) );
+		Assert.Equal( "31,4,1,1", Registry.GetValue( Key + catalog + @"\Properties", ValueName + "searchable", null ) );
+		Assert.Equal( "31,4,1,1", Registry.GetValue( Key + catalog + @"\Properties", ValueName + "concept", null ) );
 		Assert.Equal( "", Run( output, catalog ) );
 	}
 
@@ -46,7 +46,7 @@ public class ConfigureISForWebHelpPlusTests {
 	public void IndexingServiceFallsBackToWeb() {
 		Registry.LocalMachine.DeleteSubKeyTree( @"SYSTEM\CurrentControlSet\Control\ContentIndex\Catalogs\Web", false );
 		Run( NewOutput(), "" );
-		Assert.Equal( "31,4,1,1", Registry.GetValue( Key + @"Web\Properties", Value + "concept", null ) );
+		Assert.Equal( "31,4,1,1", Registry.GetValue( Key + @"Web\Properties", ValueName + "concept", null ) );
 	}
 
 	[Fact]
